@@ -530,8 +530,8 @@ public class GkGameController : MonoBehaviour
 			&& null != LevelTarget.instance)
 		{
             
-			// Free-target levels stop after maxNumSoul souls. Time-limit levels spawn with no cap.
-			if((LevelTarget.instance.ttype == TargetType.Free && numSoulSpawned < LevelTarget.instance.maxNumSoul)
+			// Point-target levels stop after maxNumSoul souls. Time-limit levels spawn with no cap.
+			if((LevelTarget.instance.ttype == TargetType.PointReach && numSoulSpawned < LevelTarget.instance.maxNumSoul)
 			   || LevelTarget.instance.ttype == TargetType.TimeLimit)
 			{
 				SpawnSoul();
@@ -992,6 +992,8 @@ public class GkGameController : MonoBehaviour
 		
 		GkResultScore results = goWin.GetComponent<GkResultScore>();
 		results.SetData(LevelTarget.instance.finalScore, 1.0f);
+
+		UpdateLeaderboard();
 	}
 	
 	public void Lost()

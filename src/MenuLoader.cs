@@ -25,8 +25,8 @@ public class MenuLoader : MonoBehaviour {
 	}
 	
 	IEnumerator LoadData(){
-		// levelToLoad is static and must be set before this scene starts.
-		async = Application.LoadLevelAsync(levelToLoad);
+		// Opens the menu that the caller chose in GkGameLoader.menuToLoad before loading this scene.
+		async = Application.LoadLevelAsync((int)GkGameLoader.menuToLoad);
 		if (async != null){
 			async.allowSceneActivation = true;
 		}
