@@ -97,11 +97,11 @@ public static class Program
 		return text.transform.parent != null && text.transform.parent.GetComponent<tk2dUIItem>() != null;
 	}
 
-	/// <summary>Where to put the pointer for NAME: a button the pointer would reach there, found by its label
-	/// or its object's name; else a text on screen, found by what it says or its object's name.</summary>
+	/// <summary>Where to put the pointer for NAME: the newest button the pointer would reach there, found by its
+	/// label or its object's name; else a text on screen, found by what it says or its object's name.</summary>
 	static Vector2? Find(string name)
 	{
-		foreach(tk2dUIItem item in Object.FindObjectsOfType(typeof(tk2dUIItem)))
+		foreach(tk2dUIItem item in Object.FindObjectsOfType(typeof(tk2dUIItem)).Reverse())
 		{
 			if(Label(item) != name && item.name != name) continue;
 			Vector3 center = item.GetComponent<BoxCollider>().bounds.center;
@@ -113,7 +113,7 @@ public static class Program
 		return null;
 	}
 
-	/// <summary>Prints each text, button, soul and played sprite on screen, top to bottom.</summary>
+	/// <summary>Prints each text, button, room, soul and set sprite on screen, top to bottom.</summary>
 	static void Show()
 	{
 		List<KeyValuePair<Vector3, string>> items = new List<KeyValuePair<Vector3, string>>();
@@ -132,9 +132,13 @@ public static class Program
 		foreach(tk2dSprite sprite in Object.FindObjectsOfType(typeof(tk2dSprite)))
 			if(sprite.spriteName != null)
 				items.Add(new KeyValuePair<Vector3, string>(sprite.transform.position, sprite.name + ": sprite " + sprite.spriteName));
-		foreach(tk2dSpriteAnimator animator in Object.FindObjectsOfType(typeof(tk2dSpriteAnimator)))
-			if(animator.CurrentClip != null && animator.transform.parent != null && animator.transform.parent.GetComponent<GkRoom>() != null)
-				items.Add(new KeyValuePair<Vector3, string>(animator.transform.position, animator.transform.parent.name + ": clip " + animator.CurrentClip.name));
+		foreach(GkRoom room in Object.FindObjectsOfType(typeof(GkRoom)))
+		{
+			tk2dSpriteAnimator animator = room.GetComponentInChildren<tk2dSpriteAnimator>();
+			Color overlay = room.spriteOverlay.color;
+			string state = animator.CurrentClip != null ? ": clip " + animator.CurrentClip.name : ":";
+			items.Add(new KeyValuePair<Vector3, string>(room.transform.position, room.name + state + (overlay.a > 0 ? overlay.r > overlay.g ? ", overlay red" : ", overlay green" : "")));
+		}
 		foreach(GkSoul soul in Object.FindObjectsOfType(typeof(GkSoul)))
 			items.Add(new KeyValuePair<Vector3, string>(soul.transform.position, soul.name + " at " + soul.transform.position.x.ToString("0.0") + ", " + soul.transform.position.y.ToString("0.0")));
 		Console.WriteLine("--- screen");

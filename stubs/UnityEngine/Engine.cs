@@ -320,10 +320,11 @@ namespace UnityEngine
 		static void StepTriggers()
 		{
 			List<BoxCollider> boxes = ActiveColliders();
+			Bounds[] world = boxes.ConvertAll(box => box.bounds).ToArray();
 			HashSet<(BoxCollider, BoxCollider)> now = new HashSet<(BoxCollider, BoxCollider)>();
 			for(int i = 0; i < boxes.Count; i++)
 				for(int j = i + 1; j < boxes.Count; j++)
-					if((boxes[i].isTrigger || boxes[j].isTrigger) && boxes[i].gameObject != boxes[j].gameObject && boxes[i].Overlaps(boxes[j]))
+					if((boxes[i].isTrigger || boxes[j].isTrigger) && boxes[i].gameObject != boxes[j].gameObject && Overlap(world[i], world[j]))
 						now.Add((boxes[i], boxes[j]));
 			HashSet<BoxCollider> alive = new HashSet<BoxCollider>(boxes);
 			foreach((BoxCollider a, BoxCollider b) in now)
@@ -331,6 +332,12 @@ namespace UnityEngine
 			foreach((BoxCollider a, BoxCollider b) in contacts)
 				if(!now.Contains((a, b)) && alive.Contains(a) && alive.Contains(b)) Contact("OnTriggerExit", a, b);
 			contacts = now;
+		}
+
+		static bool Overlap(Bounds a, Bounds b)
+		{
+			Vector3 a0 = a.min, a1 = a.max, b0 = b.min, b1 = b.max;
+			return a0.x < b1.x && b0.x < a1.x && a0.y < b1.y && b0.y < a1.y && a0.z < b1.z && b0.z < a1.z;
 		}
 
 		static void Contact(string message, BoxCollider a, BoxCollider b)

@@ -2,6 +2,7 @@
 // straight line, and the trigger contacts the engine reports each frame.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -25,12 +26,6 @@ namespace UnityEngine
 				return new Bounds(transform.TransformPoint(center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
 			}
 		}
-
-		internal bool Overlaps(BoxCollider other)
-		{
-			Vector3 a0 = bounds.min, a1 = bounds.max, b0 = other.bounds.min, b1 = other.bounds.max;
-			return a0.x < b1.x && b0.x < a1.x && a0.y < b1.y && b0.y < a1.y && a0.z < b1.z && b0.z < a1.z;
-		}
 	}
 
 	public class Renderer : Component
@@ -46,7 +41,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		/// <summary>Every enabled box of an active object that the ray meets, nearest first.</summary>
+		/// <summary>Every enabled box of an active object that the ray meets, nearest first, older first at equal distance.</summary>
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
@@ -61,8 +56,7 @@ namespace UnityEngine
 					hits.Add(new RaycastHit { collider = box, distance = enter });
 				}
 			}
-			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-			return hits.ToArray();
+			return hits.OrderBy(hit => hit.distance).ToArray();
 		}
 
 		static bool Slab(float o, float d, float min, float max, ref float enter, ref float exit)

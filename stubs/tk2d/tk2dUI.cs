@@ -42,16 +42,21 @@ public class tk2dUIManager : MonoBehaviour
 	tk2dUIItem pressed;
 	bool wasDown;
 
+	/// <summary>The nearest item under the point; of two at the same depth, the newer.</summary>
 	public static tk2dUIItem ItemAt(Vector3 screenPosition)
 	{
 		Camera cam = Camera.main;
 		Vector3 origin = cam.ScreenToWorldPoint(screenPosition);
+		tk2dUIItem found = null;
+		float nearest = float.MaxValue;
 		foreach(RaycastHit hit in Physics.RaycastAll(origin, cam.transform.forward, 1000f))
 		{
 			tk2dUIItem item = hit.collider.GetComponent<tk2dUIItem>();
-			if(item != null) return item;
+			if(item == null || hit.distance > nearest + 1e-4f) continue;
+			found = item;
+			nearest = hit.distance;
 		}
-		return null;
+		return found;
 	}
 
 	void Update()
