@@ -62,8 +62,9 @@ static class Scenes
 	static void Tasks()
 	{
 		GameObject menu = Common(eMenuId.Tasks);
-		LevelList("Task List", -4f);
-		GameObject objective = Obj("Objective", null, 3.5f, 0.5f);
+		Text("Header", null, -6.5f, 4.4f, "Tasks");
+		LevelList("Task List", 0f);
+		GameObject objective = Obj("Objective", null, 5.5f, 0.5f);
 		objective.AddComponent<GkMenuObjective>().textTask = Text("Objective Text", objective.transform, 0, 0);
 		Button("Back", null, 7f, -4.3f, menu, "LoadMainMenu");
 	}

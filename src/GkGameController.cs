@@ -714,7 +714,7 @@ public class GkGameController : MonoBehaviour
 				// empty, it extends toward the side of the drop point.
 				if(leftSideEmpty && rightSideEmpty)
 				{
-					targetX += targetPos.x > GkGameController.roomCenterX[matchedGridIndex] ? 1 : -1;
+					targetX += targetPos.x > GkGameController.roomCenterX[matchedGridIndex] + allFloors[matchedFloorIndex].thisTransform.position.x ? 1 : -1;
 				}
 				else if(leftSideEmpty)
 				{
