@@ -15,10 +15,10 @@ public class MenuTests
 	public void StartOpensEveryMenuAndBackWithOneMusicPlayer()
 	{
 		Dictionary<string, string> prefs;
-		string output = Play("show\ntap Start\nshow\ntap Tasks\ntap Back\ntap Options\ntap Back\ntap Co-workers\ntap Back\n"
+		string output = Play("show\ntap Strat\njump 3\ntap Start\nshow\ntap Tasks\ntap Back\ntap Options\ntap Back\ntap Co-workers\ntap Back\n"
 			+ "tap Leave Office\ntap Back\ntap Title\nshow\n", "", out prefs);
 		List<string[]> screens = Screens(output);
-		Assert.DoesNotContain("error:", output);
+		Assert.Equal(new[] { "error: nothing to press called Strat", "error: unknown command: jump 3" }, output.Split('\n').Where(l => l.StartsWith("error:")));
 		Assert.Contains("[Start]", screens[0]);
 		Assert.Equal(new[] { "Header: Main Menu", "[Tasks]", "[Options]", "[Co-workers]", "[Leave Office]", "[Title]" }, screens[1]);
 		Assert.Contains("[Start]", screens[2]);
@@ -39,6 +39,7 @@ public class MenuTests
 		Assert.Contains("[Task I]", screens[0]);
 		Assert.Contains("[Task VII locked]", screens[0]);
 		Assert.Contains("Message: This task is not open yet!", screens[1]);
+		Assert.DoesNotContain("[OK]", screens[1]);
 		Assert.DoesNotContain("Message: This task is not open yet!", screens[2]);
 		Assert.Contains("[Task XV locked]", screens[3]);
 		Assert.DoesNotContain(screens[3], l => l.Contains("Infinite Shift"));
