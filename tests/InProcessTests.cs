@@ -85,6 +85,23 @@ public class InProcessTests
 	}
 
 	[Fact]
+	public void OccupiedRoomRefusesToBeDestroyed()
+	{
+		GkRoom room = null;
+		Capture(() =>
+		{
+			Program.Run(new StringReader(HostRun.StartTaskI + HostRun.PassIntro + HostRun.Place("Heavenly Choir", 2.2, HostRun.Floor(1))));
+			room = ((GkRoom[])UnityEngine.Object.FindObjectsOfType(typeof(GkRoom))).First(r => r.rtype == RoomType.HeavenlyChoir);
+			for(int i = 0; i < 9000 && !room.SoulInside(); i++) Engine.Step();
+			GkGameController.instance.ShowRoomDesc(room);
+			GkGameController.instance.roomDesc.gameObject.SendMessage("DestroyConfirmed");
+			Engine.Step();
+		});
+		Assert.True(room != null && room.SoulInside());
+		Assert.Contains((MessageBox[])UnityEngine.Object.FindObjectsOfType(typeof(MessageBox)), box => box.textMessage.text == "Cannot destroy when a soul\nis inside the room!");
+	}
+
+	[Fact]
 	public void ProgressKeepsTheBestScoreOpensTheNextLevelAndReadsBack()
 	{
 		GkTaskData.taskCompleted.Clear();
