@@ -46,8 +46,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject ?? (target as Component).gameObject;
-			go.transform.root.gameObject.dontDestroy = true;
+			((GameObject)target).transform.root.gameObject.dontDestroy = true;
 		}
 
 		public static Object FindObjectOfType(Type type)

@@ -156,10 +156,10 @@ namespace UnityEngine
 			routines.Add(r);
 		}
 
-		/// <summary>Clones a prefab or live object with its hierarchy, as Instantiate does.</summary>
+		/// <summary>Clones a game object (the scripts clone prefabs) with its hierarchy, as Instantiate does.</summary>
 		internal static Object Clone(Object original, Vector3? position)
 		{
-			GameObject source = original as GameObject ?? (original as Component).gameObject;
+			GameObject source = (GameObject)original;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceComparer.Instance);
 			cloning = true;
 			GameObject copy;
@@ -176,7 +176,7 @@ namespace UnityEngine
 				cloning = false;
 			}
 			if(!building && copy.activeSelf) Activate(copy);
-			return map[original];
+			return copy;
 		}
 
 		static GameObject CopyHierarchy(GameObject source, Dictionary<Object, Object> map)
@@ -263,6 +263,7 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Queues a game object (the scripts destroy no single components) for the end of a frame.</summary>
 		internal static void Destroy(Object obj, float delay)
 		{
 			if(!ReferenceEquals(obj, null)) destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay - 0.0001f));
@@ -391,8 +392,7 @@ namespace UnityEngine
 			{
 				if(entry.Value > Time.time) continue;
 				destroyQueue.Remove(entry);
-				GameObject go = entry.Key as GameObject ?? (entry.Key as Component).gameObject;
-				DestroyNow(go);
+				DestroyNow((GameObject)entry.Key);
 			}
 			if(pendingLevel >= 0)
 			{
