@@ -124,7 +124,8 @@ public static class Program
 			tk2dUIToggleButton toggle = item.GetComponent<tk2dUIToggleButton>();
 			if(bar != null) label += " " + bar.Value.ToString("0.00");
 			if(toggle != null) label += toggle.IsOn ? " on" : " off";
-			if(item.GetComponent<GkTaskData>() != null && item.GetComponent<GkTaskData>().spriteLocked.gameObject.activeSelf) label += " locked";
+			GkTaskData task = item.GetComponent<GkTaskData>();
+			if(task != null && task.spriteLocked.gameObject.activeSelf) label += " locked";
 			items.Add(new KeyValuePair<Vector3, string>(item.transform.position, label + "]"));
 		}
 		foreach(tk2dTextMesh text in Object.FindObjectsOfType(typeof(tk2dTextMesh)))

@@ -48,7 +48,8 @@ namespace UnityEngine
 			foreach(BoxCollider box in Engine.ActiveColliders())
 			{
 				float enter = 0f, exit = distance;
-				Vector3 min = box.bounds.min, max = box.bounds.max;
+				Bounds bounds = box.bounds;
+				Vector3 min = bounds.min, max = bounds.max;
 				if(Slab(origin.x, direction.x, min.x, max.x, ref enter, ref exit)
 				   && Slab(origin.y, direction.y, min.y, max.y, ref enter, ref exit)
 				   && Slab(origin.z, direction.z, min.z, max.z, ref enter, ref exit))
