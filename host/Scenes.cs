@@ -130,9 +130,10 @@ static class Scenes
 		gc.goBg2 = Background(2);
 		gc.goBg3 = Background(3);
 
-		// Floor 0 is the lobby; each floor has a portal left of its three room slots.
+		// Floor 0 is the lobby; each floor has a portal left of its three room slots. They are built top
+		// floor first, as Unity's FindObjectsOfType promises no order.
 		Transform lobby = null;
-		for(int i = 0; i < GkGameController.maxFloorCount; i++)
+		for(int i = GkGameController.maxFloorCount - 1; i >= 0; i--)
 		{
 			GameObject f = Obj("Floor " + i, null, 0, -4.2f + 1.45f * i, 1f);
 			GkOfficeFloor floor = f.AddComponent<GkOfficeFloor>();

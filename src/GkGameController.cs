@@ -602,6 +602,13 @@ public class GkGameController : MonoBehaviour
             else 
                 ptOnLine = pt1;
         }
+        // On the line itself the point must still lie between the two ends.
+        else if(Vector2.Dot(pt0 - linePt1, lineVec) < 0 || Vector2.Dot(pt0 - linePt2, lineVec) > 0)
+        {
+            ptOnLine = linePt1;
+            ptIsInsideLine = false;
+            return float.MaxValue;
+        }
         else
             ptOnLine = linePt1 + lineVec * (pt0 - linePt1).magnitude / lineVec.magnitude;
 
@@ -649,12 +656,11 @@ public class GkGameController : MonoBehaviour
 		int matchedFloorIndex = -1;
 		int matchedGridIndex = -1;
 		
-		// Starts at 1, so allFloors[0] is never a target. Which floor that is depends on the order
-		// from FindObjectsOfType.
-		for(int i = 1; i < allFloors.Length; i++)
+		// The lobby, floor 0, is never a target, wherever FindObjectsOfType puts it.
+		for(int i = 0; i < allFloors.Length; i++)
 		{
 			float dist = Mathf.Abs(allFloors[i].thisTransform.position.y - spotY);
-			if(dist < floorMinDistance)
+			if(dist < floorMinDistance && allFloors[i].floorIndex != 0)
 			{
 				floorMinDistance = dist;
 				matchedFloorIndex = i;

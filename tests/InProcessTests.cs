@@ -102,6 +102,14 @@ public class InProcessTests
 	}
 
 	[Fact]
+	public void RoomDroppedOnTheTopFloorStandsOnIt()
+	{
+		Capture(() => Program.Run(new StringReader(HostRun.StartTaskI + HostRun.PassIntro + HostRun.Place("Heavenly Choir", 2.2, HostRun.Floor(5)))));
+		GkRoom room = ((GkRoom[])UnityEngine.Object.FindObjectsOfType(typeof(GkRoom))).First(r => r.rtype == RoomType.HeavenlyChoir);
+		Assert.Equal("Floor 5", room.transform.parent.name);
+	}
+
+	[Fact]
 	public void ProgressKeepsTheBestScoreOpensTheNextLevelAndReadsBack()
 	{
 		GkTaskData.taskCompleted.Clear();
