@@ -94,12 +94,17 @@ public class GkTaskData : MonoBehaviour {
 					taskSecs.Add( value );
 				}
 			}
+			// Saved data from a version with fewer levels leaves the new levels unplayed and closed.
+			while ( taskCompleted.Count < GkGameController.maxLevelID ) taskCompleted.Add( false );
+			while ( taskOpen.Count < GkGameController.maxLevelID ) taskOpen.Add( false );
+			while ( taskScore.Count < GkGameController.maxLevelID ) taskScore.Add( 0 );
+			while ( taskSecs.Count < GkGameController.maxLevelID ) taskSecs.Add( 0 );
 		}
 		
 		// The last level, Infinite Shift, is always open.
 		taskOpen[ GkGameController.maxLevelID-1 ] = true;
 		
-		// levelID is 1-based; a saved list shorter than maxLevelID can throw here.
+		// levelID is 1-based.
 		completed = taskCompleted[levelID-1];
 		open      = taskOpen[levelID-1];
 		score     = taskScore[levelID-1];

@@ -45,6 +45,10 @@ public class MenuTests
 		Assert.DoesNotContain(screens[3], l => l.Contains("Infinite Shift"));
 		Assert.Contains("Title: Level I", screens[4]);
 		Assert.Contains("Task Title: Baby Steps", screens[4]);
+
+		string[] older = Screens(Play("tap Start\ntap Tasks\nshow\n", "TASK_COMPLETE=1,1,\nTASK_OPEN=1,1,1,\nTASK_SCORE=250,300,\nTASK_SECS=90,80,\n"))[0];
+		Assert.Contains("[Task III]", older);
+		Assert.Contains("[Task IV locked]", older);
 	}
 
 	[Fact]
