@@ -78,8 +78,7 @@ public class PopupMenu : MonoBehaviour {
 		MessageBox.listPopupZs.Remove((int)pos.z);
 		pos.z = -5;
 		transform.position = pos;
-		// StopCoroutine by name does not stop DisableAfterSec, since it was started with an
-		// IEnumerator.
+		// Disable starts DisableAfterSec by name, so this stops it.
 		StopCoroutine ("DisableAfterSec");
 	}
 
@@ -90,7 +89,7 @@ public class PopupMenu : MonoBehaviour {
 	}
 
 	public void Disable(float sec){
-		StartCoroutine(DisableAfterSec(sec));
+		StartCoroutine("DisableAfterSec", sec);
 	}
 	
 

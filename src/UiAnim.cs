@@ -118,8 +118,8 @@ public class UiAnim : MonoBehaviour {
 		transform.position = offPos;
 
 		// The slide starts after the delay in DoAnim, so resetCompleted becomes true before the
-		// panel arrives.
-		StartCoroutine(DoAnim());
+		// panel arrives. It is started by name, so that OnDisable and Hide can stop it.
+		StartCoroutine("DoAnim");
 
 		resetCompleted = true;
 		isVisible = true;
@@ -178,6 +178,8 @@ public class UiAnim : MonoBehaviour {
 			break;
 		}
 		
+		// A slide-in still waiting in DoAnim must not bring the panel back.
+		StopCoroutine("DoAnim");
 		if (LeanTween.isTweening(gameObject))
 		{
 			LeanTween.cancel(gameObject);

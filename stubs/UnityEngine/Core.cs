@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -200,9 +201,18 @@ namespace UnityEngine
 			return Engine.StartRoutine(this, routine);
 		}
 
-		/// <summary>Stops only routines started by name; the scripts start theirs from an IEnumerator.</summary>
+		/// <summary>Starts the routine that the named method returns; StopCoroutine stops it by that name.</summary>
+		public Coroutine StartCoroutine(string methodName, object value = null)
+		{
+			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
+			return Engine.StartRoutine(this, (IEnumerator)method.Invoke(this, args), methodName);
+		}
+
+		/// <summary>Stops only routines started by name, as Unity does.</summary>
 		public void StopCoroutine(string methodName)
 		{
+			Engine.StopRoutines(this, methodName);
 		}
 	}
 

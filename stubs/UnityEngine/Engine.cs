@@ -14,6 +14,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public IEnumerator body;
+			public string name;
 			public int readyFrame;
 			public float readyTime;
 			public bool endOfFrame;
@@ -127,11 +128,16 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body)
+		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body, string name = null)
 		{
-			Routine r = new Routine { owner = owner, body = body };
+			Routine r = new Routine { owner = owner, body = body, name = name };
 			if(owner.gameObject.live) Advance(r);
 			return new Coroutine();
+		}
+
+		internal static void StopRoutines(MonoBehaviour owner, string name)
+		{
+			routines.RemoveAll(r => r.owner == owner && r.name == name);
 		}
 
 		static void Advance(Routine r)
