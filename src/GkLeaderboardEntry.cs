@@ -23,6 +23,7 @@ public class GkLeaderboardEntry : MonoBehaviour
 		// "62:05".
 		TimeSpan ts = TimeSpan.FromMilliseconds(secPassed * 1000);
 		textTime.text = Math.Floor(ts.TotalMinutes).ToString("n0") + ":" + ts.Seconds.ToString("00");
+		textTime.Commit();
 	}
 
 	void Update()

@@ -59,6 +59,8 @@ public class InputController : MonoBehaviour {
 					if (pcTouch.fingerId == 0){
 						saveFingerId = count;
 						preMovePos = pcTouch.position;
+					}else if (pcTouch.fingerId == 1){
+						preMoveFingerId = count;
 					}
 				}
 			}
@@ -100,8 +102,8 @@ public class InputController : MonoBehaviour {
 				_touch.fingerId = 1;
 				
 				Vector2 toPos = Vector2.zero;
-				// preMoveFingerId is never set above, so a keyboard touch is always reported as
-				// Began at a fixed point, a tenth of the screen in from the corner.
+				// A held key continues last frame's keyboard touch; either way it stands at a fixed
+				// point, a tenth of the screen in from the corner.
 				if (preMoveFingerId == -1){
 					_touch.phase = TouchPhase.Began;
 					toPos = new Vector2(0.1f*Screen.width, 0.1f*Screen.height);

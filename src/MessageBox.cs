@@ -111,6 +111,7 @@ public class MessageBox : MonoBehaviour {
 			_buttonText.Commit();
 			buttonAccept.sendMessageTarget = target;
 			buttonAccept.SendMessageOnClickMethodName = acceptMethod;
+			buttonAccept.gameObject.SetActive(true);
 		}else{
 			buttonAccept.gameObject.SetActive(false);
 		}

@@ -52,9 +52,8 @@ public class PointShow : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// currentLife counts from 1 down to 0 over lifeTime seconds, so a value of 0 for lifeTime
-		// divides by zero.
-		float fraction = Time.deltaTime/lifeTime;
+		// currentLife counts from lifeTime down to 0 in seconds.
+		float fraction = Time.deltaTime;
 		currentLife -=fraction;
 		if (currentLife <= 0){
 			Destroy(gameObject);
