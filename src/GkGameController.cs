@@ -218,9 +218,9 @@ public class GkGameController : MonoBehaviour
 		}
 		
 		msgQuit.bDisableAfterCancelled = true;
-		// On level 16 the quit dialog's accept button calls AbortConfirmed, which ends the shift
-		// with a score instead of leaving the scene.
-		if(GkGameController.loadedLevelID == 16)
+		// On the endless level the quit dialog's accept button calls AbortConfirmed, which ends the
+		// shift with a score instead of leaving the scene.
+		if(GkGameController.loadedLevelID == LevelTarget.endlessLevelIndex)
 		{
 			msgQuit.buttonAccept.sendMessageTarget = this.gameObject;
 			msgQuit.buttonAccept.SendMessageOnClickMethodName = "AbortConfirmed";
@@ -294,9 +294,9 @@ public class GkGameController : MonoBehaviour
 		   mplayer.inGameTrackIndex = 2 + Random.Range(1, 1000) % 2;
 		   break;
 	   }
-	   // Levels 16 and above always use track 3, overriding the random pick, and track 3 is set to
-	   // loop.
-	   if(16 <= GkGameController.loadedLevelID)
+	   // The endless level and above always use track 3, overriding the random pick, and track 3 is
+	   // set to loop.
+	   if(LevelTarget.endlessLevelIndex <= GkGameController.loadedLevelID)
 	   {
 		   mplayer.inGameTrackIndex = 3;
 	   }
@@ -497,11 +497,11 @@ public class GkGameController : MonoBehaviour
 	void Update ()
 	{
 		
-		// On level 16 the aborted state submits the final total every frame it stays aborted,
-		// presumably until Won changes the state.
+		// On the endless level the aborted state submits the final total every frame it stays
+		// aborted, presumably until Won changes the state.
 		if(this.gameState == eGameState.Aborted)
 		{
-			if(GkGameController.loadedLevelID == 16 )
+			if(GkGameController.loadedLevelID == LevelTarget.endlessLevelIndex)
 			{
 				LevelTarget.instance.Won(LevelTarget.instance.CalculateTotalPoint());
 			}
@@ -941,7 +941,7 @@ public class GkGameController : MonoBehaviour
     
 	void AbortConfirmed()
 	{
-		if(GkGameController.loadedLevelID == 16)
+		if(GkGameController.loadedLevelID == LevelTarget.endlessLevelIndex)
 		{
 			if(null != this.msgQuit)
 			{
@@ -951,7 +951,7 @@ public class GkGameController : MonoBehaviour
 		}
 		else
 		{
-			Application.LoadLevel(2);
+			Application.LoadLevel((int)eMenuId.Tasks);
 		}
 	}
     
@@ -1030,10 +1030,10 @@ public class GkGameController : MonoBehaviour
 		{
 			goWinNext.SetActive(true);
 			
-			// The last level hides the Next button and moves the other two up: level 16 in the
-			// paid version, level 15 otherwise.
-			if(GkMenu.bPaidVersion && GkGameController.loadedLevelID == 16
-				|| !GkMenu.bPaidVersion && GkGameController.loadedLevelID == 15)
+			// The last level hides the Next button and moves the other two up: the free version
+			// omits the last level ID, so its last level is the one before.
+			if(GkMenu.bPaidVersion && GkGameController.loadedLevelID == GkGameController.maxLevelID
+				|| !GkMenu.bPaidVersion && GkGameController.loadedLevelID == GkGameController.maxLevelID - 1)
 			{
 				goButtonNext.SetActive(false);
 				Vector3 newPos = goButtonRetry.transform.position;

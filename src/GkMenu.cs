@@ -106,44 +106,44 @@ Camera.main.backgroundColor = Color.black;
 	}
 
 	/// <summary>
-	/// The numbers passed to LoadLevel are build-order scene indices. Reordering the scenes in the
-	/// build changes which menu each method opens.
+	/// eMenuId values are build-order scene indices, so reordering the scenes in the build changes
+	/// which menu each method opens.
 	/// </summary>
 	void LoadTitleMenu()
 	{
-		Application.LoadLevel(0);
+		Application.LoadLevel((int)eMenuId.Title);
 	}
 
 	void LoadMainMenu()
 	{
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)eMenuId.Main);
 	}
 
 	void LoadTasksMenu()
 	{
-		Application.LoadLevel(2);
+		Application.LoadLevel((int)eMenuId.Tasks);
 	}
 	
 	void LoadOptionMenu()
 	{
-		Application.LoadLevel(3);
+		Application.LoadLevel((int)eMenuId.Options);
 	}
 	
 	void LoadBraggingMenu()
 	{
-		Application.LoadLevel(4);
+		Application.LoadLevel((int)eMenuId.CoWorkersBragging);
 	}
 	
 	void LoadLeaveOfficeMenu()
 	{
-		Application.LoadLevel(5);
+		Application.LoadLevel((int)eMenuId.LeaveOffice);
 	}
 	
 	void Retry()
 	{
 		GkGameLoader.menuToLoad = eMenuId.GamePlay;
-		// Scene 7 is the loader scene. It reads menuToLoad to decide what to open next.
-		Application.LoadLevel(7);
+		// The loader scene reads menuToLoad to decide what to open next.
+		Application.LoadLevel((int)eMenuId.GameLoader);
 	}
 
 	void LoadNextLevel()
@@ -151,7 +151,7 @@ Camera.main.backgroundColor = Color.black;
 		// Clamped so advancing past the last level stays on the highest level ID.
 		GkGameController.loadedLevelID = Mathf.Min(GkGameController.loadedLevelID+1, GkGameController.maxLevelID);
 		GkGameLoader.menuToLoad = eMenuId.GamePlay;
-		Application.LoadLevel(7);
+		Application.LoadLevel((int)eMenuId.GameLoader);
 	}
 
 	void ExitClicked()

@@ -199,8 +199,8 @@ public class GkTaskData : MonoBehaviour {
 		GkGameController.loadedLevelID = levelID;
 		
 		GkGameLoader.menuToLoad = eMenuId.GamePlay;
-		// Scene 7 loads the menu chosen by menuToLoad.
-		Application.LoadLevel(7);
+		// The loader scene loads the menu chosen by menuToLoad.
+		Application.LoadLevel((int)eMenuId.GameLoader);
 	}
 	
 	void ShowLeaderboard() {
