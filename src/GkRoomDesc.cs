@@ -206,7 +206,6 @@ public class GkRoomDesc : MonoBehaviour {
 	void Update () {
 		if ( null == goTargetRoom ) return;
 		if ( null == GkGameController.instance ) return;
-		GkRoom room = goTargetRoom.GetComponent<GkRoom>();
 		if ( GotResourcesToUpgrade() ) {
 			if ( goButtonUpgrade.activeSelf ) {
 				goButtonUpgrade.GetComponentInChildren<tk2dSlicedSprite>().color = Color.white;

@@ -80,10 +80,6 @@ public class GkRoomPlacer : MonoBehaviour {
 			goRoom.transform.localPosition = new Vector3( 0, 0, -0.001f );
 			tk2dSprite sprite = goRoom.GetComponent<tk2dSprite>();
 			spriteOverlay.color = new Color(0.1f, 0.1f, 0.1f, 1 );
-			Vector3 v1 = spriteOverlay.GetBounds().size;
-			Vector3 v2 = sprite.GetBounds().size;
-			// This scale is computed but the sprite is then given a fixed 1.7 scale.
-			float scale = v1.x * sprite.scale.x/ v2.x;
 			sprite.scale = new Vector3( 1.7f, 1.7f, 1 );
 			goRoom.GetComponent<tk2dSpriteAnimator>().Play( "11" );
 		}

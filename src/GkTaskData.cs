@@ -229,6 +229,6 @@ public class GkTaskData : MonoBehaviour {
 				}
 			}
 		}
-		return result.ToString();
+		return result;
 	}
 }

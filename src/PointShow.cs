@@ -53,8 +53,7 @@ public class PointShow : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// currentLife counts from lifeTime down to 0 in seconds.
-		float fraction = Time.deltaTime;
-		currentLife -=fraction;
+		currentLife -= Time.deltaTime;
 		if (currentLife <= 0){
 			Destroy(gameObject);
 			return;
