@@ -51,12 +51,12 @@ public class GkGameController : MonoBehaviour
 	{
 		get
 		{
-			return numSoulPoints;
+			return numSoulCoins;
 		}
 		set
 		{
-			numSoulPoints = Mathf.Max(0, value);
-			textNumSoulPoints.text = numSoulPoints.ToString("n0");
+			numSoulCoins = Mathf.Max(0, value);
+			textNumSoulPoints.text = numSoulCoins.ToString("n0");
 			textNumSoulPoints.Commit();
 		}
 	}
@@ -95,7 +95,7 @@ public class GkGameController : MonoBehaviour
 	/// <summary>
 	/// Starts at -1 so a value is seen only after Start assigns real totals through the setters.
 	/// </summary>
-	int numSoulPoints = -1;
+	int numSoulCoins = -1;
 	
 	int numBrimstone = -1;
 	int numStyx = -1;

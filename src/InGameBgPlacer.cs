@@ -12,11 +12,11 @@ public class InGameBgPlacer : MonoBehaviour {
 		float scaleRatio = Mathf.Max (Camera.main.orthographicSize * 2f * spriteBG.scale.y / bgSize.y, Screen.width * Camera.main.orthographicSize / Screen.height * 2f * spriteBG.scale.x / bgSize.x);
 		spriteBG.scale = new Vector3 (scaleRatio, scaleRatio, 1);
 		bgSize = spriteBG.GetBounds ().size;
-		float spriteHeight = Screen.width * Camera.main.orthographicSize / Screen.height;
+		float halfViewWidth = Screen.width * Camera.main.orthographicSize / Screen.height;
 		Vector3 tpos = spriteBG.transform.position;
 		// Half the view width is orthoSize*aspect, so this puts the sprite's left edge on the left
 		// edge of the view.
-		tpos.x = -spriteHeight + bgSize.x / 2f;
+		tpos.x = -halfViewWidth + bgSize.x / 2f;
 		tpos.y = yOffset;
 		spriteBG.transform.position = tpos;
 	}
